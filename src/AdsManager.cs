@@ -22,9 +22,4 @@ public class AdsManager : MonoBehaviour {
     public void ShowInterstitial() {
         AdmobPlugin.ShowInterstitial();
     }
-    public void ShowRewardedVideoAds() {
-        if (Advertisement.IsReady("rewardedVideo")) {
-            Advertisement.Show("rewardedVideo", new ShowOptions());
-        }
-    }
 }

@@ -23,6 +23,7 @@ public class UIManager : MonoBehaviour {
     public int score;
     public int[] CarPrices;
     public int[] EnvironmentPrices;
+    public int AdvertReward = 100;
 
     // Use this for initialization
     void Start () {
@@ -75,7 +76,7 @@ public class UIManager : MonoBehaviour {
         AudioManager.Instance.ButtonClickSound();
         if (Advertisement.IsReady()) {
             Advertisement.Show();
-            PlayerPrefs.SetInt("_Cash", PlayerPrefs.GetInt("_Cash", 0));
+            PlayerPrefs.SetInt("_Cash", PlayerPrefs.GetInt("_Cash", 0) + AdvertReward);
             PlayerPrefs.Save();
             SetCashLabels();
         }
@@ -94,15 +95,12 @@ public class UIManager : MonoBehaviour {
         AudioManager.Instance.ButtonClickSound();
 
         if (Advertisement.IsReady("rewardedVideo")) {
-           Advertisement.Show();
             var options = new ShowOptions { };
              Advertisement.Show("rewardedVideo", options);
-        };
-        PlayerPrefs.SetInt("_Cash", PlayerPrefs.GetInt("_Cash", 0));
-       
-        PlayerPrefs.Save();
-        SetCashLabels();
-        AdsManager.Instance.ShowRewardedVideoAds();
+            PlayerPrefs.SetInt("_Cash", PlayerPrefs.GetInt("_Cash", 0) + AdvertReward);
+            PlayerPrefs.Save();
+            SetCashLabels();
+        }
     }
 
     public void OnFreeGames() {

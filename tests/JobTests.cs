@@ -132,14 +132,15 @@ public class JobTests {
     }
 
     [Fact]
-    public void AdsForCashPlayAndRefreshTheCash() {
+    public void AdsForCashPlayOnceAndAddTheReward() {
         Start();
         ui.OnAdvertMoreClick();
-        Assert.Equal(1, Printed("Unity Ads: video"));
-        ui.AdvertCashText.text = "";
+        Assert.Equal("400", ui.AdvertCashText.text);
         ui.OnGiftClick();
-        Assert.Equal(2, Printed("Unity Ads: rewardedVideo"));
-        Assert.Equal("300", ui.AdvertCashText.text);
+        Assert.Equal(1, Printed("Unity Ads: video"));
+        Assert.Equal(1, Printed("Unity Ads: rewardedVideo"));
+        Assert.Equal(500, Cash);
+        Assert.Equal("500", ui.AdvertCashText.text);
     }
 
     [Fact]
