@@ -42,8 +42,7 @@ public class UIManager : MonoBehaviour {
                 PlayerPrefs.SetInt("Environment:0", 1);
                 PlayerPrefs.Save();
             }
-            // -1 keeps the screen from dimming or sleeping while the game runs.
-            Screen.sleepTimeout = -1;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             AudioManager.Instance.PlayMenuBG();
             DontDestroyOnLoad(gameObject);
 

@@ -94,6 +94,7 @@ namespace UnityEngine {
     }
 
     public static class Screen { public static int sleepTimeout; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
     public static class Time { public static float timeScale = 1; }
     public static class Debug { public static void Log(object message) { Console.WriteLine(message); } }
     public static class Application { public static void OpenURL(string url) { Console.WriteLine("Open URL: " + url); } }
