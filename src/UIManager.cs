@@ -94,8 +94,7 @@ public class UIManager : MonoBehaviour {
         AudioManager.Instance.ButtonClickSound();
 
         if (Advertisement.IsReady("rewardedVideo")) {
-            var options = new ShowOptions { };
-             Advertisement.Show("rewardedVideo", options);
+            Advertisement.Show("rewardedVideo", new ShowOptions());
             PlayerPrefs.SetInt("_Cash", PlayerPrefs.GetInt("_Cash", 0) + AdvertReward);
             PlayerPrefs.Save();
             SetCashLabels();
