@@ -1,4 +1,4 @@
-// A test for each job of ../shared/JOBS.md, with its branches; xunit runs one class's tests one at a
+// A test for each job of the menus and game flow, with its branches; xunit runs one class's tests one at a
 // time, each on a new instance, so each starts from a fresh scene and empty saved values.
 using System;
 using System.IO;
