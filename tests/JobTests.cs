@@ -1,5 +1,5 @@
-// A test for each job of the menus and game flow, with its branches; xunit runs one class's tests one at a
-// time, each on a new instance, so each starts from a fresh scene and empty saved values.
+// A test for each job of the menus and game flow, with its branches; xunit runs one class's tests
+// one at a time, each on a new instance, so each starts from a fresh scene and empty saved values.
 using System;
 using System.IO;
 using System.Reflection;
